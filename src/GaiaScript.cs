@@ -179,7 +179,7 @@ public class GaiaScript : MonoBehaviour {
 		// spawn soulmate (i.e. non-rain life when rainmode is on, and vice versa)
 		if (Rain == false)
 		{
-			Life = (GameObject)Instantiate(RainLifePrefab, new Vector3((UnityEngine.Random.value-0.5f)*500f, 0, (UnityEngine.Random.value-0.5f)*500f), LifePrefab.transform.rotation);
+			Life = (GameObject)Instantiate(RainLifePrefab, new Vector3((UnityEngine.Random.value-0.5f)*500f, 0, (UnityEngine.Random.value-0.5f)*500f), RainLifePrefab.transform.rotation);
 			lifeScriptComponent = (LifeScript)Life.GetComponent("LifeScript");
 			lifeScriptComponent.SetStartTime(Time.time);
 			lifeScriptComponent.GaiaRef = this;
