@@ -45,8 +45,9 @@ public class GameTests
 		Assert.Equal(1024, lives.Length);
 		Assert.All(lives, o => Assert.True(o.transform.position.magnitude > 5f && System.Math.Abs(o.transform.position.x) < 251f && System.Math.Abs(o.transform.position.z) < 251f));
 		Assert.All(lives, o => Assert.False(Get<LifeScript>(o).soulmate));
-		Assert.True(Get<LifeScript>(Named("RainLife(Clone)").Single()).soulmate);
-		Assert.Equal(turned, Named("RainLife(Clone)").Single().transform.rotation);
+		var soulmate = Named("RainLife(Clone)").Single();
+		Assert.True(Get<LifeScript>(soulmate).soulmate);
+		Assert.Equal(turned, soulmate.transform.rotation);
 		Assert.True(Get<AudioSource>(gaia.CameraReference.gameObject).isPlaying);
 		Assert.True(gaia.starfield_ref.isPlaying);
 
